@@ -30,6 +30,7 @@ public class AddinModule : ADXAddinModule
     {
         // Required for Windows.Forms Class Composition Designer support
         InitializeComponent();
+        helpProvider1.HelpNamespace = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(AddinModule).Assembly.Location), "help\\default.htm");
     }
 
     #region Add-in Express automatic code
