@@ -18,7 +18,7 @@ public class ScorecardForm : Form
       this.app = app;
       foreach (string column in new[] { "Check", "Failing", "Limit", "Result" })
       {
-        checks.Columns.Add(column, 70);
+        checks.Columns.Add(column, column == "Check" ? 110 : 55);
       }
       Controls.Add(checks);
       Controls.Add(scoreLabel);

@@ -1,4 +1,4 @@
-// Stand-in for MS Project's object model (Interop.MSProject), a host program that can't run here: only the members RenviLio reads.
+// Stand-in for MS Project's object model (Interop.MSProject): only the members RenviLio reads.
 using System.Collections.Generic;
 
 namespace Interop.MSProject
