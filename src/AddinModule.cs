@@ -30,7 +30,6 @@ public class AddinModule : ADXAddinModule
     {
         // Required for Windows.Forms Class Composition Designer support
         InitializeComponent();
-        helpProvider1.HelpNamespace = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(AddinModule).Assembly.Location), "help\\default.htm");
     }
 
     #region Add-in Express automatic code
@@ -108,7 +107,7 @@ public class AddinModule : ADXAddinModule
         // 
         // helpProvider1
         // 
-        this.helpProvider1.HelpNamespace = "D:\\Belrovel\\SPA\\BelrovelProjectAnalytics\\help\\default.htm";
+        this.helpProvider1.HelpNamespace = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(AddinModule).Assembly.Location), "help\\default.htm");
         // 
         // AddinModule
         // 
